@@ -286,6 +286,22 @@ public class ABManager : MonoBehaviour
 	}
 
 	/// <summary>
+	/// 読み込んだアセットバンドルからアセットを取得する
+	/// </summary>
+	/// <param name="_assetName">アセット名</param>
+	public static T GetAssetFromAssetBundles<T>(string _assetName) where T : Object
+	{
+		foreach (var loaded in AssetBundleManager.LoadedAssetBundles.Values)
+		{
+			var asset = loaded.m_AssetBundle.LoadAsset<T>(_assetName);
+			if (asset != null)
+				return asset;
+		}
+		// ダウンロード前のチュートリアルではルートシーンが持つリソースから探す
+		return TutorialManager.Instance.tutorialRequireResources.OfType<T>().FirstOrDefault(r => r.name == _assetName);
+	}
+
+	/// <summary>
 	/// アセットの取得
 	/// </summary>
 	/// <param name="_assetName">アセット名</param>

@@ -43,7 +43,7 @@ namespace Loading
 			
 			// The loading ad gets the background rect and camera to place itself; progress is
 			// ignored.
-			AdManagerScript.Instance.ShowLoadingAd((UnityAction<float> _percent) => { }, m_BackGroundRect, m_LoadingCamera);
+			AdManagerScript.Instance.ShowLoadingAd((float _percent) => { }, m_BackGroundRect, m_LoadingCamera);
 
 			// 一定秒数待機
 			StartCoroutine(WaitCoroutine());

@@ -48,7 +48,7 @@ namespace Result
 		void Start()
 		{
 			// Interstitial ad on entry; the result is ignored.
-			AdManagerScript.Instance.ShowInterstitial((UnityAction<bool> _result) => { }, string.Empty, true);
+			AdManagerScript.Instance.ShowInterstitial((bool _result) => { }, string.Empty, true);
 
 			//再読み込み
 			Reload();

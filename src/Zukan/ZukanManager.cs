@@ -42,7 +42,7 @@ namespace Zukan
 		void Start()
 		{
 			// Shows an interstitial ad on entering the screen; the result callback is ignored.
-			AdManagerScript.Instance.ShowInterstitial((UnityAction<bool> _result) => { }, string.Empty, true);
+			AdManagerScript.Instance.ShowInterstitial((bool _result) => { }, string.Empty, true);
 
 			//ユニットを生成
 			var unitDatas = UnitManager.GetUnitBaseDataList().OrderBy(d => d.unit_id);
@@ -81,7 +81,7 @@ namespace Zukan
 		/// </summary>
 		public void OnPressUnlockItem()
 		{
-			AdManagerScript.Instance.ShowInterstitial((UnityAction<bool> _result) => { }, string.Empty, true);
+			AdManagerScript.Instance.ShowInterstitial((bool _result) => { }, string.Empty, true);
 		}
 
 		public void OnPressUnit(UnitBaseData unitData)
