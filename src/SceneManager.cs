@@ -21,8 +21,8 @@ public class SceneManager : MonoBehaviour
 
     void Start()
     {
-        // The footer goes into the added list, so the first LoadScene unloads it again.
-        AddScene(footerScene);
+        // The footer is loaded outside the added list, so it stays for every later transition.
+        UnityEngine.SceneManagement.SceneManager.LoadScene(footerScene, UnityEngine.SceneManagement.LoadSceneMode.Additive);
         LoadScene(firstScene);
     }
 
@@ -37,9 +37,8 @@ public class SceneManager : MonoBehaviour
     /// </summary>
     public static void LoadScene(string nextScene, bool force)
     {
-        // ForEach walks the list while UnloadScene removes from it, so it throws once anything is
-        // in the list.
-        Instance.addedSceneList.ForEach((addedScene) => UnloadScene(addedScene));
+        // A copy is walked, as UnloadScene removes from the list.
+        new List<string>(Instance.addedSceneList).ForEach((addedScene) => UnloadScene(addedScene));
 
         if (!force && nextScene.Equals(Instance.currentScene))
         {
