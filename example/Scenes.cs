@@ -116,7 +116,10 @@ public static partial class Scenes
 		if (!typeof(Component).IsAssignableFrom(type) || type.IsAbstract || depth > 3) return null;
 		if (prefab) return (Object)typeof(Scenes).GetMethod("Prefab").MakeGenericMethod(type).Invoke(null, new object[] { name });
 		var c = Child(owner, name, type);
-		if (c is Image) ((Image)c).sprite = (Sprite)Asset(typeof(Sprite), name);
+		var selectable = c as Selectable;
+		if (selectable != null) selectable.image = c.gameObject.AddComponent<Image>();
+		var image = selectable != null ? selectable.image : c as Image;
+		if (image != null) image.sprite = (Sprite)Asset(typeof(Sprite), name);
 		return Filled(type) ? Blank(c, depth + 1) : c;
 	}
 
