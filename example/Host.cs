@@ -135,7 +135,7 @@ public static class Host
 			foreach (var sprite in Active<SpriteRenderer>().Where(s => s.sprite != null && s.transform.root.name == "02_Dungeon"))
 			{
 				var p = camera.WorldToScreenPoint(sprite.transform.position);
-				sb.AppendLine("  sprite " + sprite.name + " (" + sprite.sprite.name + ") at " + (int)p.x + " " + (int)p.y);
+				sb.AppendLine("  sprite " + sprite.transform.parent.name + "/" + sprite.name + " (" + sprite.sprite.name + ") at " + (int)p.x + " " + (int)p.y);
 			}
 		foreach (var l in ServiceTrace.Lines) sb.AppendLine("> " + l);
 		foreach (var l in Debug.Lines) sb.AppendLine("log: " + l);

@@ -140,7 +140,7 @@ namespace UnityEngine
 			{
 				var s = transform.lossyScale;
 				var p = transform.position;
-				return new Bounds(new Vector3(p.x + offset.x * s.x, p.y + offset.y * s.y, 0f), new Vector3(size.x * s.x, size.y * s.y, 0f));
+				return new Bounds(new Vector3(p.x + offset.x * s.x, p.y + offset.y * s.y, 0f), new Vector3(Mathf.Abs(size.x * s.x), Mathf.Abs(size.y * s.y), 0f));
 			}
 		}
 

@@ -264,11 +264,12 @@ namespace UnityEngine
 			set { localPosition = ToLocal(value); }
 		}
 
-		Vector3 ToLocal(Vector3 world)
+		Vector3 ToLocal(Vector3 world) { return parent_ == null ? world : parent_.InverseTransformPoint(world); }
+
+		public Vector3 InverseTransformPoint(Vector3 world)
 		{
-			if (parent_ == null) return world;
-			var s = parent_.lossyScale;
-			var p = parent_.position;
+			var s = lossyScale;
+			var p = position;
 			return new Vector3(Div(world.x - p.x, s.x), Div(world.y - p.y, s.y), Div(world.z - p.z, s.z));
 		}
 
