@@ -108,7 +108,7 @@ public class APADManager : MonoBehaviour
 			var savedata = Utility.ToIntArrayFromBase64String(savedataBase64);
 			int i = 0;
 			Instance.ad = savedata[i++];
-			long timeLong = savedata[i++];
+			long timeLong = savedata[i++] & 0xFFFFFFFFL;
 			timeLong += (long)savedata[i++] << 32;
 			Instance.maxTime = DateTime.FromBinary(timeLong);
 		}

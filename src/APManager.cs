@@ -198,13 +198,13 @@ public class APManager : MonoBehaviour
 			var savedata = Utility.ToIntArrayFromBase64String(savedataBase64);
 			int i = 0;
 			instance.ap = savedata[i++];
-			long timeLong = savedata[i++];
+			long timeLong = savedata[i++] & 0xFFFFFFFFL;
 			timeLong += (long)savedata[i++] << 32;
 			instance.maxTime = DateTime.FromBinary(timeLong);
 			instance.plusAP = savedata[i++];
 			instance.apPotion = savedata[i++];
 			instance.shareCount = savedata[i++];
-			timeLong = savedata[i++];
+			timeLong = savedata[i++] & 0xFFFFFFFFL;
 			timeLong += (long)savedata[i++] << 32;
 			instance.lastShareDate = DateTime.FromBinary(timeLong);
 		}

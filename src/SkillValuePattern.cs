@@ -1,3 +1,4 @@
+using System.Linq;
 using UnityEngine;
 
 public class SkillValuePattern : ScriptableObject
@@ -6,11 +7,17 @@ public class SkillValuePattern : ScriptableObject
 	public SkillValuePatternItem[] skill_value_pattern_items;
 	
 	/// <summary>
-	/// Uniform pick over all items; an empty array throws.
+	/// Weighted pick by rate; an empty array throws.
 	/// </summary>
 	public SkillValuePatternItem Lottery()
 	{
-		return skill_value_pattern_items[Random.Range(0, skill_value_pattern_items.Length)];		
+		var r = Random.Range(0, skill_value_pattern_items.Sum(item => item.rate));
+		foreach (var item in skill_value_pattern_items)
+		{
+			r -= item.rate;
+			if (r < 0) return item;
+		}
+		return null;
 	}
 	
 	[System.Serializable]

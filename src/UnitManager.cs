@@ -18,6 +18,7 @@ public class UnitManager : MonoBehaviour {
 	private UnitData[] partyUnits = new UnitData[4];
 
 	private List<SkillData> partySkillList = new List<SkillData>();
+	private bool isPartyChanged;
 
     public UnitList unitBaseDataList;
 
@@ -201,6 +202,7 @@ public class UnitManager : MonoBehaviour {
 	public static void SetPartyUnit(int id, UnitData unitData) {
 
 		instance.partyUnits[id] = unitData;
+		instance.isPartyChanged = true;
 
 		APManager.SetPlusAP(GetPlusAP());
 
@@ -293,7 +295,8 @@ public class UnitManager : MonoBehaviour {
 
 	public static List<SkillData> GetPartySkillList() {
 
-		bool isChanged = false;
+		bool isChanged = instance.isPartyChanged;
+		instance.isPartyChanged = false;
 
 		foreach (var unit in instance.partyUnits) {
 			// Uses |= rather than || so every unit's flag is read and cleared, not just those up
@@ -301,7 +304,7 @@ public class UnitManager : MonoBehaviour {
 			isChanged |= unit.CheckSkillListChanged();
 		}
 
-		// The party list is rebuilt only when some party unit's skills changed; otherwise the
+		// The party list is rebuilt only when the party or a party unit's skills changed; otherwise the
 		// cached list is returned.
 		if (isChanged) {
 

@@ -9,12 +9,12 @@ public class Play
 {
 	public readonly string SaveFolder = Path.Combine(Path.GetTempPath(), "game-test-" + Path.GetRandomFileName());
 
-	/// <summary>a new game; played: the tutorial is already finished.</summary>
-	public static Play Start(bool played = false)
+	/// <summary>a new game; played: the tutorial is already finished; prefs: more saved values as JSON members.</summary>
+	public static Play Start(bool played = false, string prefs = "")
 	{
 		var play = new Play();
 		Directory.CreateDirectory(play.SaveFolder);
-		if (played) File.WriteAllText(Path.Combine(play.SaveFolder, "PlayerPrefs.json"), "{\"PLAYED_TUTORIAL\":\"1\"}");
+		if (played) File.WriteAllText(Path.Combine(play.SaveFolder, "PlayerPrefs.json"), "{\"PLAYED_TUTORIAL\":\"1\"" + prefs + "}");
 		Host.Start(play.SaveFolder);
 		return play;
 	}

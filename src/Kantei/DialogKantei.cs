@@ -36,7 +36,6 @@ namespace Kantei
 		protected override void Start()
 		{
 			base.Start();
-			Reload();
 		}
 
 		public override void Open()

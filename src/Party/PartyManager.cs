@@ -59,7 +59,7 @@ namespace Party
 			}
 
 			//ユニットアイテムを初期化
-			var count = UnitManager.GetUnitCount() - mainUnitItems.Length;
+			var count = UnitManager.GetUnitCount() - (removeMainUnitFromList ? mainUnitItems.Length : 0);
 			unitItems = new UnitItem[count];
 			for(var i = 0; i < count; i++)
 			{
@@ -82,8 +82,6 @@ namespace Party
 			var count = 0;
 			foreach(var unit in units)
 			{
-				// With removeMainUnitFromList off, party units are also listed and count could run
-				// past the array.
 				if(!removeMainUnitFromList || !UnitManager.IsPartyUnit(unit))
 				{
 					unitItems[count].Initialize(unit);

@@ -205,7 +205,7 @@ namespace Shop
                 if (_result)
                 {
                     //購入成功
-                    SuccessBuy();
+                    SuccessBuy(enData);
                     Close();
 
                     //課金処理できたときにIAPの計測
@@ -224,7 +224,7 @@ namespace Shop
             //所持金から減らす
             if (CoinManager.DecreaseCoin(coinData.price) == true)
             {
-                SuccessBuy();
+                SuccessBuy(coinData);
             }
             else
             {
@@ -235,10 +235,9 @@ namespace Shop
             Close();
         }
 
-        void SuccessBuy()
+        void SuccessBuy(ShopItemData boughtData)
         {
-            // Records activeItemData, the paid entry when one exists, even when bought with coins.
-            ShopItemManager.Buy(this.activeItemData);
+            ShopItemManager.Buy(boughtData);
 
             //残数を更新
             ShopManager.Instance.Reload();

@@ -1,0 +1,58 @@
+// Each test here failed before the mend of a slip in the game's own code (issue 7).
+using System;
+using System.Linq;
+using UnityEngine;
+using Xunit;
+
+public class SlipTests
+{
+	[Fact]
+	public void AP_and_APAD_timers_come_back_from_the_save_with_the_low_half_sign_bit_set()
+	{
+		Play.Start(true).ToMyPage();
+		// low halves 0x80000000 and more: negative as int
+		var saved = new[] { 3, unchecked((int)0x80001234), 0x08D9F000, 0, 1, 0, unchecked((int)0xF0000000), 0x08D9F000 };
+		PlayerPrefs.SetString("AP_DATA", Utility.ToBase64String(saved));
+		PlayerPrefs.SetString("APAD_DATA", Utility.ToBase64String(saved.Take(3).ToArray()));
+		APManager.Load();
+		APADManager.Load();
+		APManager.Save();
+		APADManager.Save();
+		Assert.Equal(saved, Utility.ToIntArrayFromBase64String(PlayerPrefs.GetString("AP_DATA")));
+		Assert.Equal(saved.Take(3), Utility.ToIntArrayFromBase64String(PlayerPrefs.GetString("APAD_DATA")).Take(3));
+	}
+
+	[Fact]
+	public void A_skill_value_is_drawn_by_rate()
+	{
+		var pattern = ScriptableObject.CreateInstance<SkillValuePattern>();
+		pattern.skill_value_pattern_items = new[]
+		{
+			new SkillValuePattern.SkillValuePatternItem { value = 1, rate = 0 },
+			new SkillValuePattern.SkillValuePatternItem { value = 2, rate = 5 },
+		};
+		Assert.All(Enumerable.Range(0, 50), i => Assert.Equal(2, pattern.Lottery().value));
+	}
+
+	[Fact]
+	public void Swapping_a_party_member_changes_the_party_skills()
+	{
+		Play.Start(true).ToMyPage();
+		int slot = Enumerable.Range(0, 4).First(i => UnitManager.GetPartyUnit(i).GetSkillList().Count > 0);
+		var leaving = UnitManager.GetPartyUnit(slot);
+		var skills = UnitManager.GetPartySkillList().ToList();
+		Assert.NotEmpty(leaving.GetSkillList().Intersect(skills));
+		UnitManager.SetPartyUnit(slot, UnitManager.CreateNewUnit(7));
+		Assert.Empty(leaving.GetSkillList().Intersect(UnitManager.GetPartySkillList()));
+	}
+
+	[Fact]
+	public void A_unit_bought_with_coins_counts_against_the_coin_entry()
+	{
+		var play = Play.Start(true, ",\"COIN\":\"90000\"").ToMyPage();
+		play.Do("press SceneBase LoadScene 09_Shop", "wait 1", "press ShopItem OnPress", "press DialogUnit OnPressBuyCoin", "wait 1");
+		var row = ShopItemManager.Instance.shopItemList.shop_item_data_list.Where(d => d.item_category == 1 && d.unit_data.unit_id == 6).ToList();
+		Assert.Equal(1, ShopItemManager.GetParchaseHistory(row.Single(d => d.shop_category == 2).shop_id));
+		Assert.Equal(0, ShopItemManager.GetParchaseHistory(row.Single(d => d.shop_category == 1).shop_id));
+	}
+}
