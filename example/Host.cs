@@ -87,6 +87,9 @@ public static class Host
 		int index = spec.Length > 1 ? int.Parse(spec[1]) : 0;
 		var target = Active<MonoBehaviour>().Where(c => c.GetType().Name == spec[0]).ElementAtOrDefault(index);
 		if (target == null) return "no active " + words[1];
+		// the footer's fade covers the screen while a scene changes, so no other button takes a tap
+		if (SceneBase.FooterSceneBase != null && SceneBase.FooterSceneBase.fadeCanvas.blocksRaycasts && target.transform.root.name != "13_Footer")
+			return "blocked by the fade\n";
 		var args = words.Skip(3).ToArray();
 		var method = target.GetType().GetMethods(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic)
 			.FirstOrDefault(m => m.Name == words[2] && m.GetParameters().Length == args.Length);

@@ -84,7 +84,7 @@ namespace Dungeon
 			}
 		}
 
-		void Start()
+		IEnumerator Start()
 		{
 			var header = DungeonHeaderManager.GetCurrentDungeonHeader();
 			dungeonData = header.dungeon_data;
@@ -113,6 +113,8 @@ namespace Dungeon
 			maxHP = hp = UnitManager.GetHP();
 			apPotionText.text = APManager.APPotion.ToString();
 
+			// チュートリアルの初期化を待ってから最初のウェーブを出す
+			yield return null;
 			StartWave();
 		}
 

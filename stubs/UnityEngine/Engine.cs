@@ -94,7 +94,8 @@ namespace UnityEngine
 			foreach (var scene in pendingLoads.ToList())
 			{
 				pendingLoads.Remove(scene);
-				BuildScene(scene.name, () => { if (SceneBuilder != null) SceneBuilder(scene.name); });
+				try { BuildScene(scene.name, () => { if (SceneBuilder != null) SceneBuilder(scene.name); }); }
+				catch (Exception e) { ReportError(e); }
 			}
 
 			foreach (var mb in Behaviours().Where(b => b.isActiveAndEnabled && b.awoken && !b.started).ToList())
