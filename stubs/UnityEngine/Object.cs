@@ -47,7 +47,7 @@ namespace UnityEngine
 		public static T FindObjectOfType<T>() where T : Object { return (T)FindObjectOfType(typeof(T)); }
 		public static Object FindObjectOfType(Type type)
 		{
-			foreach (var go in Engine.LiveObjects())
+			foreach (var go in Engine.AllObjects())
 				if (go.activeInHierarchy)
 					foreach (var c in go.components)
 						if (type.IsInstanceOfType(c)) return c;
