@@ -90,6 +90,7 @@ namespace DungeonResult
         public void OnPressShare(bool isHealAP)
 		{
 			SocialConnector.Share("レアな装備手に入れたよ！コレよりも珍しいの持ってる人いる？　https://share.example/game　＃ぷちらびドロップ報告", "", ScreenShot.GetScreenShotPath());
+			StartCoroutine(OnPressShareCoroutine());
 
 			// The reward is given once per item shown; sharing again only posts the message.
 			if(!isShared) {
