@@ -55,4 +55,24 @@ public class SlipTests
 		Assert.Equal(1, ShopItemManager.GetParchaseHistory(row.Single(d => d.shop_category == 2).shop_id));
 		Assert.Equal(0, ShopItemManager.GetParchaseHistory(row.Single(d => d.shop_category == 1).shop_id));
 	}
+
+	[Fact]
+	public void The_party_screen_lists_every_unit_when_party_units_stay_in_the_list()
+	{
+		var play = Play.Start(true).ToMyPage();
+		UnitManager.CreateNewUnit(7);
+		var look = play.Do("press SceneBase LoadScene 06_Party", "wait 1", "look");
+		Assert.DoesNotContain("error:", look);
+		Assert.Equal(UnitManager.GetUnitCount(), UnityEngine.Object.FindObjectOfType<Party.PartyManager>().GetComponentsInChildren<Party.UnitItem>().Count(u => !u.isMainUnit));
+	}
+
+	[Fact]
+	public void Appraisal_shows_the_new_marks_of_new_treasures()
+	{
+		var play = Play.Start(true).ToMyPage();
+		var equip = EquipManager.GetEquipBaseDataList()[0];
+		EquipManager.AddLockedTreasures(new[] { EquipManager.CreateLockedTreasure(equip, 1, 2) }.ToList());
+		play.Do("press SceneBase AddScene 12_Kantei", "wait 1");
+		Assert.True(UnityEngine.Object.FindObjectOfType<Kantei.LockedTreasureItem>().newObject.activeSelf);
+	}
 }

@@ -74,11 +74,21 @@ namespace UnityEngine
 		public void Simulate(float t, bool withChildren, bool restart) { }
 	}
 
-	/// <summary>animations are not played: a trigger is only remembered.</summary>
+	/// <summary>
+	/// the clips are missing art: a trigger plays a blank clip of clipLength seconds that calls the
+	/// clip's events (names the scene gives) on the animator's object at its end.
+	/// </summary>
 	public class Animator : Behaviour
 	{
 		public string lastTrigger;
-		public void SetTrigger(string name) { lastTrigger = name; }
+		public float clipLength = 1f;
+		public string[] clipEndEvents = new string[0];
+
+		public void SetTrigger(string name)
+		{
+			lastTrigger = name;
+			foreach (var e in clipEndEvents) Engine.Schedule(this, clipLength, () => gameObject.SendMessage(e));
+		}
 	}
 
 	public class Canvas : Behaviour { }

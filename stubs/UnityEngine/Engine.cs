@@ -25,7 +25,7 @@ namespace UnityEngine
 		static readonly List<MonoBehaviour> deferred = new List<MonoBehaviour>();
 		static readonly List<Coroutine> coroutines = new List<Coroutine>();
 		static readonly List<KeyValuePair<float, Object>> pendingDestroy = new List<KeyValuePair<float, Object>>();
-		static readonly List<Tuple<float, MonoBehaviour, string>> invokes = new List<Tuple<float, MonoBehaviour, string>>();
+		static readonly List<Tuple<float, Object, Action>> invokes = new List<Tuple<float, Object, Action>>();
 		static readonly HashSet<Tuple<Collider2D, Collider2D>> touching = new HashSet<Tuple<Collider2D, Collider2D>>();
 		static readonly Dictionary<string, MethodInfo> methodCache = new Dictionary<string, MethodInfo>();
 
@@ -113,7 +113,7 @@ namespace UnityEngine
 			foreach (var call in invokes.Where(i => i.Item1 <= Time.time).ToList())
 			{
 				invokes.Remove(call);
-				if (call.Item2) CallMessage(call.Item2, call.Item3, null);
+				if (call.Item2) call.Item3();
 			}
 
 			StepCoroutines(false);
@@ -357,7 +357,13 @@ namespace UnityEngine
 
 		internal static void Invoke(MonoBehaviour mb, string methodName, float time)
 		{
-			invokes.Add(Tuple.Create(Time.time + time, mb, methodName));
+			Schedule(mb, time, () => CallMessage(mb, methodName, null));
+		}
+
+		/// <summary>runs the action after that time while its owner lives.</summary>
+		internal static void Schedule(Object owner, float time, Action action)
+		{
+			invokes.Add(Tuple.Create(Time.time + time, owner, action));
 		}
 
 		internal static void CancelInvoke(MonoBehaviour mb) { invokes.RemoveAll(i => i.Item2 == mb); }
