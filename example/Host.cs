@@ -85,7 +85,7 @@ public static class Host
 	{
 		var spec = words[1].Split('#');
 		int index = spec.Length > 1 ? int.Parse(spec[1]) : 0;
-		var target = Active<MonoBehaviour>().Where(c => c.GetType().Name == spec[0]).ElementAtOrDefault(index);
+		var target = Active<MonoBehaviour>().Where(c => c.GetType().Name == spec[0] || c.GetType().FullName == spec[0]).ElementAtOrDefault(index);
 		if (target == null) return "no active " + words[1];
 		// the footer's fade covers the screen while a scene changes, so no other button takes a tap
 		if (SceneBase.FooterSceneBase != null && SceneBase.FooterSceneBase.fadeCanvas.blocksRaycasts && target.transform.root.name != "13_Footer")
