@@ -220,6 +220,7 @@ public class APManager : MonoBehaviour
 		}
 
 		instance.isInitialized = true;
+		instance.onIncreaseAction?.Invoke();
 	}
 
 	/// <summary>

@@ -72,6 +72,7 @@ public class CoinManager : MonoBehaviour
 	{
 		// A missing key starts the balance at 0.
 		Instance.coin = PlayerPrefs.GetInt("COIN", 0);
+		Instance.onChangeCoinAction?.Invoke();
 	}
 
 	/// <summary>
