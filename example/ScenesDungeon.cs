@@ -20,7 +20,7 @@ public static partial class Scenes
 
 		var wave = Child<Wave>(root, "wave");
 		wave.enemySpawnPoints = new[] { Point(root, -1.5f, 1.5f), Point(root, 0f, 2f), Point(root, 1.5f, 1.5f) };
-		wave.enemySpawnPointsWithBoss = new[] { Point(root, -1.5f, 1f), Point(root, 1.5f, 1f) };
+		wave.enemySpawnPointsWithBoss = new[] { Point(root, -1.8f, 1f), Point(root, 0f, 1f), Point(root, 1.8f, 1f) };
 		wave.bossSpawnPoint = Point(root, 0f, 2.5f);
 		wave.enemyPrefab = Prefab<Enemy>("enemy");
 		wave.enemyPrefab.gameObject.AddComponent<BoxCollider2D>().size = new Vector2(0.6f, 0.6f);
