@@ -86,7 +86,10 @@ namespace Dungeon
 
 		IEnumerator Start()
 		{
+			// クリア済みのセットはイベントを飛ばしてバトルから始まる
 			var header = DungeonHeaderManager.GetCurrentDungeonHeader();
+			while (header.dungeon_data == null && DungeonHeaderManager.Next())
+				header = DungeonHeaderManager.GetCurrentDungeonHeader();
 			dungeonData = header.dungeon_data;
 
 			// セットの最初のバトルで成果をリセットし、以降のバトルで加算する
