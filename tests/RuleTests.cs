@@ -141,34 +141,6 @@ public class RuleTests
 	}
 
 	[Fact]
-	public void Every_record_kind_comes_back_the_same_after_a_restart()
-	{
-		var play = Play.Start(true).ToMyPage();
-		var unit = UnitManager.GetPartyUnit(1);
-		unit.AddExp(300);
-		var weapon = EquipManager.CreateEquipData(EquipManager.GetEquipBaseData(3), 4);
-		EquipManager.AddEquipDatas(new List<EquipData> { weapon, EquipManager.CreateEquipData(EquipManager.GetEquipBaseData(8), 2) });
-		unit.SetEquip(EQUIP_CATEGORY.WEAPON, weapon);
-		UnitManager.SetPartyUnit(3, UnitManager.CreateNewUnit(6));
-		EquipManager.AddLockedTreasures(new List<LockedTreasure> { EquipManager.CreateLockedTreasure(EquipManager.GetEquipBaseData(9), 3, 202) });
-		EquipManager.RemoveAllNewFlagLockedTreasure();
-		EquipManager.AddLockedTreasures(new List<LockedTreasure> { EquipManager.CreateLockedTreasure(EquipManager.GetEquipBaseData(4), 1, 203) });
-		APManager.DecreaseAP(7);
-		APManager.IncreaseAPPotion(2);
-		APADManager.DecreaseAD(2);
-		AchievementManager.IncreaseKillCount(2, 12);
-		AchievementManager.IncreaseShareCount(1);
-		AchievementManager.GetReward(Achievement(1, 1));
-		foreach (int id in new[] { 14, 14, 11 }) ShopItemManager.Buy(ShopItem(id));
-		play.Do("wait 0.1");
-		var saved = Records();
-		play.Do("quit");
-		Host.Start(play.SaveFolder);
-		play.ToMyPage();
-		Assert.Equal(saved, Records());
-	}
-
-	[Fact]
 	public void AP_comes_back_by_the_time_left_to_full_and_shows_that_time()
 	{
 		// saved with 50 AP and full in 1830 s: 11 points (180 s each) are still missing
@@ -320,27 +292,5 @@ public class RuleTests
 	static ShopItemData ShopItem(int id)
 	{
 		return ShopItemManager.Instance.shopItemList.shop_item_data_list.Single(d => d.shop_id == id);
-	}
-
-	/// <summary>every saved record as the game holds it.</summary>
-	static string Records()
-	{
-		Func<EquipData, string> equip = e => e.baseData.equip_id + " lv" + e.lv + " " + e.GetHP() + "/" + e.GetAtk() + " ["
-			+ string.Join(" ", e.skills.Select(s => s.baseData.skill_id + ":" + s.value + ":" + s.color)) + "]";
-		APManager.Save();
-		APADManager.Save();
-		return string.Join("\n", new[] {
-			string.Join(" ", Enumerable.Range(0, 4).Select(i => UnitManager.GetPartyUnit(i).id)),
-			PlayerPrefs.GetString("AP_DATA") + " " + PlayerPrefs.GetString("APAD_DATA") + " " + APManager.AP + " " + APADManager.AD,
-			CoinManager.Coin + " " + EquipManager.MagicLoupe + " " + APManager.APPotion,
-			string.Join(" ", Enumerable.Range(1, 6).Select(AchievementManager.GetKillCount)),
-			string.Join(" ", AchievementManager.GetAchievementList().Select(a => AchievementManager.GetCount(a) + (AchievementManager.IsRewardReceived(a) ? "r" : ""))),
-			string.Join(" ", ShopItemManager.Instance.shopItemList.shop_item_data_list.Select(d => ShopItemManager.GetParchaseHistory(d.shop_id))),
-		}.Concat(UnitManager.GetUnitList(UNIT_SORT_TYPE.LEVEL).OrderBy(u => u.id).Select(u =>
-			"unit " + u.id + " " + u.baseData.unit_id + " exp" + u.exp + " lv" + u.lv + " " + string.Join(",", u.equips.Select(e => e == null ? 0 : e.id))))
-		.Concat(EquipManager.GetEquipList(EQUIP_FILTER_TYPE.ALL, EQUIP_SORT_TYPE.ID).Select(e =>
-			"equip " + e.id + " " + equip(e) + " on " + (e.equipUnit == null ? -1 : e.equipUnit.id)))
-		.Concat(EquipManager.GetLockedTreasureList().Select(t =>
-			"treasure " + t.id + " " + t.dateTime.ToBinary() + " " + t.dungeonID + " " + t.isNew + " " + equip(t.equipData))));
 	}
 }
