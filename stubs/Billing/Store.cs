@@ -1,6 +1,6 @@
 // Stands in for the device's app store billing (Google Play): the app registers its product ids,
-// a purchase answers through a callback, and a paid purchase stays pending (reported by IsPending
-// and, for registered ids, by Restore) until the app finishes it. It answers unpaid: a purchase
+// a purchase answers through a callback, and a paid purchase stays pending (reported, for
+// registered ids, by Restore) until the app finishes it. It answers unpaid: a purchase
 // fails and a restore finds nothing, unless a test has called ApproveNextPurchase.
 using System;
 using System.Collections.Generic;
@@ -34,12 +34,6 @@ namespace Billing
 				pending.Add(productId);
 			ServiceTrace.Add("Billing: purchase " + productId + (paid ? " paid" : " not paid"));
 			callback(paid);
-		}
-
-		/// <summary>Whether a paid purchase of this id has not been finished by the app.</summary>
-		public static bool IsPending(string productId)
-		{
-			return pending.Contains(productId);
 		}
 
 		/// <summary>The app has granted the purchase (consumed).</summary>

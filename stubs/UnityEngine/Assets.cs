@@ -80,13 +80,11 @@ namespace UnityEngine
 	/// </summary>
 	public class Animator : Behaviour
 	{
-		public string lastTrigger;
 		public float clipLength = 1f;
 		public string[] clipEndEvents = new string[0];
 
 		public void SetTrigger(string name)
 		{
-			lastTrigger = name;
 			foreach (var e in clipEndEvents) Engine.Schedule(this, clipLength, () => gameObject.SendMessage(e));
 		}
 	}

@@ -444,7 +444,7 @@ namespace UnityEngine
 			map[source] = go;
 			var st = (RectTransform)source.transform;
 			var t = (RectTransform)go.transform;
-			t.localPosition = st.localPosition; t.localScale = st.localScale; t.localRotation = st.localRotation;
+			t.localPosition = st.localPosition; t.localScale = st.localScale;
 			t.sizeDelta = st.sizeDelta; t.pivot = st.pivot; t.anchorMin = st.anchorMin; t.anchorMax = st.anchorMax;
 			map[st] = t;
 			foreach (var c in source.components.Skip(1))

@@ -67,7 +67,6 @@ namespace UnityEngine.EventSystems
 		/// <summary>where the pointer is now.</summary>
 		public Vector2 position { get; set; }
 		/// <summary>where the pointer went down.</summary>
-		public Vector2 pressPosition { get; set; }
 		/// <summary>how far the pointer moved since the last event.</summary>
 		public Vector2 delta { get; set; }
 		public InputButton button { get; set; }

@@ -23,12 +23,7 @@ namespace UnityEngine.Events
 			set { listeners = value; }
 		}
 
-		public void RemoveAllListeners() { listeners.Clear(); }
-
 		protected void AddDelegate(Delegate call) { listeners.Add(call); }
-
-		/// <summary>removes every entry with the same target and method, as Unity does.</summary>
-		protected void RemoveDelegate(Delegate call) { listeners.RemoveAll(d => d.Equals(call)); }
 
 		/// <summary>Invoke calls the listeners there were when it began; an exception stops it and goes to the caller.</summary>
 		protected Delegate[] Calls() { return listeners.ToArray(); }
@@ -38,7 +33,6 @@ namespace UnityEngine.Events
 	public class UnityEvent : UnityEventBase
 	{
 		public void AddListener(UnityAction call) { AddDelegate(call); }
-		public void RemoveListener(UnityAction call) { RemoveDelegate(call); }
 
 		public void Invoke()
 		{
@@ -50,7 +44,6 @@ namespace UnityEngine.Events
 	public class UnityEvent<T0> : UnityEventBase
 	{
 		public void AddListener(UnityAction<T0> call) { AddDelegate(call); }
-		public void RemoveListener(UnityAction<T0> call) { RemoveDelegate(call); }
 
 		public void Invoke(T0 arg0)
 		{

@@ -1,5 +1,5 @@
 // Part of the Unity engine stand-in, written from what the game's scripts call: Vector2, Vector3,
-// Quaternion, Color, Rect, Mathf and Random, with Unity's member names and semantics.
+// Color, Rect, Mathf and Random, with Unity's member names and semantics.
 using System;
 using System.Globalization;
 
@@ -92,20 +92,6 @@ namespace UnityEngine
 		{
 			return string.Format(CultureInfo.InvariantCulture, "({0:F1}, {1:F1}, {2:F1})", x, y, z);
 		}
-	}
-
-	/// <summary>a rotation; nothing in the game rotates, so only the identity is there.</summary>
-	[Serializable]
-	public struct Quaternion
-	{
-		public float x;
-		public float y;
-		public float z;
-		public float w;
-
-		public Quaternion(float x, float y, float z, float w) { this.x = x; this.y = y; this.z = z; this.w = w; }
-
-		public static Quaternion identity { get { return new Quaternion(0f, 0f, 0f, 1f); } }
 	}
 
 	[Serializable]

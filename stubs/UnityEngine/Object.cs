@@ -37,7 +37,6 @@ namespace UnityEngine
 
 		public static void Destroy(Object obj) { Engine.Destroy(obj, 0f); }
 		public static void Destroy(Object obj, float t) { Engine.Destroy(obj, t); }
-		public static void DestroyImmediate(Object obj) { Engine.DestroyNow(obj); }
 		public static void DontDestroyOnLoad(Object target) { Engine.DontDestroyOnLoad(target); }
 
 		public static T Instantiate<T>(T original) where T : Object { return (T)Engine.Instantiate(original, null); }
@@ -54,9 +53,6 @@ namespace UnityEngine
 			return null;
 		}
 	}
-
-	[Flags]
-	public enum HideFlags { None = 0 }
 
 	public sealed class GameObject : Object
 	{
@@ -163,7 +159,6 @@ namespace UnityEngine
 		public GameObject gameObject { get { return go; } internal set { go = value; } }
 		public Transform transform { get { return go.transform; } }
 		public override string name { get { return go.name; } set { go.name = value; } }
-		public string tag { get; set; }
 
 		public T GetComponent<T>() { return go.GetComponent<T>(); }
 		public Component GetComponent(Type type) { return go.GetComponent(type); }
@@ -205,7 +200,6 @@ namespace UnityEngine
 		public void StopAllCoroutines() { Engine.StopAllCoroutines(this); }
 		public void Invoke(string methodName, float time) { Engine.Invoke(this, methodName, time); }
 		public void CancelInvoke() { Engine.CancelInvoke(this); }
-		public static void print(object message) { Debug.Log(message); }
 	}
 
 	public class ScriptableObject : Object
@@ -220,13 +214,12 @@ namespace UnityEngine
 		}
 	}
 
-	public class Transform : Component, IEnumerable
+	public class Transform : Component
 	{
 		internal Transform parent_;
 		internal readonly List<Transform> children = new List<Transform>();
 		Vector3 localPosition_;
 		public Vector3 localScale = Vector3.one;
-		public Quaternion localRotation = Quaternion.identity;
 
 		public virtual Vector3 localPosition { get { return localPosition_; } set { localPosition_ = value; } }
 
@@ -239,7 +232,6 @@ namespace UnityEngine
 		public Transform root { get { return parent_ == null ? this : parent_.root; } }
 		public int childCount { get { return children.Count; } }
 		public Transform GetChild(int index) { return children[index]; }
-		public IEnumerator GetEnumerator() { return children.ToList().GetEnumerator(); }
 
 		public Vector3 lossyScale
 		{
@@ -275,7 +267,6 @@ namespace UnityEngine
 
 		static float Div(float a, float b) { return b == 0f ? 0f : a / b; }
 
-		public Quaternion rotation { get { return localRotation; } set { localRotation = value; } }
 		public Vector3 right { get { return Vector3.right; } }
 		public Vector3 up { get { return Vector3.up; } }
 

@@ -65,7 +65,6 @@ namespace UnityEngine.UI
 		SpriteState m_SpriteState;
 
 		public bool interactable { get { return m_Interactable; } set { m_Interactable = value; } }
-		public Graphic targetGraphic { get { return m_TargetGraphic; } set { m_TargetGraphic = value; } }
 		public Image image { get { return m_TargetGraphic as Image; } set { m_TargetGraphic = value; } }
 		/// <summary>the sprites swapped in while pressed (there is no drawing, so they are only kept).</summary>
 		public SpriteState spriteState { get { return m_SpriteState; } set { m_SpriteState = value; } }
@@ -75,11 +74,9 @@ namespace UnityEngine.UI
 		{
 			if (m_TargetGraphic == null) m_TargetGraphic = GetComponent<Graphic>();
 		}
-
-		public virtual bool IsInteractable() { return m_Interactable; }
 	}
 
-	public class Button : Selectable, IPointerClickHandler
+	public class Button : Selectable
 	{
 		[Serializable]
 		public class ButtonClickedEvent : UnityEvent { }
@@ -87,17 +84,9 @@ namespace UnityEngine.UI
 		ButtonClickedEvent m_OnClick = new ButtonClickedEvent();
 
 		public ButtonClickedEvent onClick { get { return m_OnClick; } set { m_OnClick = value; } }
-
-		/// <summary>a left click on an active, interactable button calls onClick.</summary>
-		public virtual void OnPointerClick(PointerEventData eventData)
-		{
-			if (eventData.button != PointerEventData.InputButton.Left) return;
-			if (!IsActive() || !IsInteractable()) return;
-			m_OnClick.Invoke();
-		}
 	}
 
-	public class Toggle : Selectable, IPointerClickHandler
+	public class Toggle : Selectable
 	{
 		[Serializable]
 		public class ToggleEvent : UnityEvent<bool> { }
@@ -116,14 +105,6 @@ namespace UnityEngine.UI
 				m_IsOn = value;
 				onValueChanged.Invoke(m_IsOn);
 			}
-		}
-
-		/// <summary>a left click on an active, interactable toggle flips it.</summary>
-		public virtual void OnPointerClick(PointerEventData eventData)
-		{
-			if (eventData.button != PointerEventData.InputButton.Left) return;
-			if (!IsActive() || !IsInteractable()) return;
-			isOn = !isOn;
 		}
 	}
 
