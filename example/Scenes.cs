@@ -48,7 +48,10 @@ public static partial class Scenes
 		var sceneBase = root.AddComponent<SceneBase>();
 		sceneBase.isMainScene = isMainScene;
 		sceneBase.isFooterScene = isFooterScene;
-		return Blank(sceneBase);
+		Blank(sceneBase);
+		sceneBase.apText.transform.SetParent(sceneBase.apWindow.transform, false);
+		sceneBase.apTimeText.transform.SetParent(sceneBase.apWindow.transform, false);
+		return sceneBase;
 	}
 
 	/// <summary>adds a screen's component to the root and fills its references.</summary>

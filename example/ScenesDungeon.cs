@@ -38,6 +38,8 @@ public static partial class Scenes
 		rect.pivot = new Vector2(0.5f, -5f);
 		manager.menuArea = menu;
 		Blank(manager);
+		var tutorial = manager.tutorialPrefab;
+		tutorial.tutorialMessageText.transform.SetParent(tutorial.tutorialMessageWindow.transform, false);
 
 		Blank(Child<APGauge>(root, "APGauge"));
 		Add<DamageEffectManager>(root).typeColors = Enumerable.Repeat(Color.white, 7).ToArray();

@@ -7,7 +7,7 @@ public static partial class Scenes
 {
 	static void Scene_13_Footer(GameObject root)
 	{
-		var sceneBase = Base(root, false, true);
+		Base(root, false, true);
 		var footer = Add<FooterManager>(root);
 		Blank(Child<DialogMessage>(root, "DialogMessage"));
 		Blank(Child<APGauge>(root, "APGauge"));
@@ -21,8 +21,6 @@ public static partial class Scenes
 		foreach (var o in tap.animeObjects) o.transform.SetParent(root.transform, false);
 		var scaler = Add<CustomCanvasScaler>(root);
 		scaler.targetCameras = new[] { camera };
-		sceneBase.apText.transform.SetParent(sceneBase.apWindow.transform, false);
-		sceneBase.apTimeText.transform.SetParent(sceneBase.apWindow.transform, false);
 		footer.badgeText.transform.SetParent(footer.badge.transform, false);
 	}
 
@@ -45,5 +43,7 @@ public static partial class Scenes
 		var manager = Add<MyPage.MyPageManager>(root);
 		Number(manager.hpNumber, 6);
 		Number(manager.atkNumber, 6);
+		var tutorial = manager.tutorialPrefab;
+		tutorial.tutorialMessageText.transform.SetParent(tutorial.tutorialMessageWindow.transform, false);
 	}
 }

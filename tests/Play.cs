@@ -47,7 +47,7 @@ public class Play
 			var tutorial = Object.FindObjectOfType<DungeonTutorial>();
 			if (tutorial != null && tutorial.IsOverlay)
 			{
-				shown.Append(Do("look", "press DungeonTutorial OnPress", "wait 0.1"));
+				shown.Append(Do("look", "wait 2", "press DungeonTutorial OnPress", "wait 0.1"));
 				continue;
 			}
 			var box = Engine.AllObjects().Select(g => g.GetComponent<TreasureBox>()).FirstOrDefault(b => b != null && b.collider.enabled);

@@ -333,11 +333,11 @@ namespace Dungeon
 		}
 
 		/// <summary>
-		/// 宝箱をすべて開けたら次のウェーブへ、最後のウェーブならクリア
+		/// 宝箱をすべて開けてチュートリアルのメッセージが閉じたら次のウェーブへ、最後のウェーブならクリア
 		/// </summary>
 		IEnumerator NextWaveCoroutine()
 		{
-			yield return new WaitWhile(() => treasureBoxes.Count > 0);
+			yield return new WaitWhile(() => treasureBoxes.Count > 0 || (tutorial != null && tutorial.IsOverlay));
 			yield return new WaitForSeconds(nextWaveTime);
 
 			if (isEnd)
