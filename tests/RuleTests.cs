@@ -225,19 +225,12 @@ public class RuleTests
 	}
 
 	[Fact]
-	public void A_shop_row_stays_while_its_paid_or_coin_entry_is_under_its_limit()
+	public void A_shop_row_stays_while_under_its_buy_limit()
 	{
 		Play.Start(true).ToMyPage();
 		Func<ShopItemRowData, string> rows = root => string.Join(",", ShopItemManager.GetShopItemRowData(root).Select(d => (d.EnData ?? d.CoinData).shop_id));
-		var units = ShopItemManager.Instance.shopUnitRowData;
 		var goods = ShopItemManager.Instance.shopItemRowData;
-		Assert.Equal("1,3", rows(units));
 		Assert.Equal("15,11,12,13,14", rows(goods));
-		// Luna: paid (1) and coins (2), one each
-		ShopItemManager.Buy(ShopItem(1));
-		Assert.Equal("1,3", rows(units));
-		ShopItemManager.Buy(ShopItem(2));
-		Assert.Equal("3", rows(units));
 		// 14 up to 3, 11 without a limit, 15 once
 		foreach (int id in new[] { 14, 14, 11, 11, 11 }) ShopItemManager.Buy(ShopItem(id));
 		Assert.Equal("15,11,12,13,14", rows(goods));

@@ -175,7 +175,7 @@ public class ScreenTests
 	[Fact] // job 20
 	public void Shop_sells_for_coins_under_the_limit_and_grants_nothing_unpaid()
 	{
-		var play = Play.Start(true, ",\"COIN\":\"1000\"").ToMyPage();
+		var play = Play.Start(true, ",\"COIN\":\"4000\"").ToMyPage();
 		play.Do("press SceneBase LoadScene 09_Shop", "wait 1");
 		Assert.Equal(new[] { "ルナ", "モコウ" }, All<Shop.ShopItem>().Select(s => s.titleText.text));
 		var look = play.Do("press ShopItem OnPress", "press Shop.DialogUnit OnPressBuyEn", "wait 1", "look");
@@ -184,7 +184,11 @@ public class ScreenTests
 		Assert.Contains("dialogs: dialogUnit", look);
 		Assert.Contains("messageText: コインが足りません", play.Do("press Shop.DialogUnit OnPressBuyCoin", "look"));
 		Assert.False(UnitManager.IsCreatedUnit(6));
-		play.Do("press DialogMessage Close", "press ShopManager OnChangeTab False");
+		// モコウ for 3000 coins: taken once, the unit joins and its row leaves the unit tab
+		play.Do("press DialogMessage Close", "press ShopItem#1 OnPress", "press Shop.DialogUnit OnPressBuyCoin", "wait 1");
+		Assert.Equal((1000, true), (CoinManager.Coin, UnitManager.IsCreatedUnit(8)));
+		Assert.Equal(new[] { "ルナ" }, All<Shop.ShopItem>().Select(s => s.titleText.text));
+		play.Do("press ShopManager OnChangeTab False");
 		Assert.Equal(5, All<Shop.ShopItem>().Length);
 		for (int i = 0; i < 3; i++) play.Do(PressGoods("APポーション×1"), "press DialogItem OnPressBuy", "wait 1");
 		Assert.Equal((100, 3, 3), (CoinManager.Coin, APManager.APPotion, ShopItemManager.GetParchaseHistory(14)));

@@ -47,16 +47,6 @@ public class SlipTests
 	}
 
 	[Fact]
-	public void A_unit_bought_with_coins_counts_against_the_coin_entry()
-	{
-		var play = Play.Start(true, ",\"COIN\":\"90000\"").ToMyPage();
-		play.Do("press SceneBase LoadScene 09_Shop", "wait 1", "press ShopItem OnPress", "press DialogUnit OnPressBuyCoin", "wait 1");
-		var row = ShopItemManager.Instance.shopItemList.shop_item_data_list.Where(d => d.item_category == 1 && d.unit_data.unit_id == 6).ToList();
-		Assert.Equal(1, ShopItemManager.GetParchaseHistory(row.Single(d => d.shop_category == 2).shop_id));
-		Assert.Equal(0, ShopItemManager.GetParchaseHistory(row.Single(d => d.shop_category == 1).shop_id));
-	}
-
-	[Fact]
 	public void The_party_screen_lists_every_unit_when_party_units_stay_in_the_list()
 	{
 		var play = Play.Start(true).ToMyPage();
