@@ -129,6 +129,11 @@ public class JourneyTests
 		var look = play.Do("press DungeonChooseManager OnPressCharacter", "press DungeonChooseItem OnPress", "look");
 		Assert.Contains("text: " + DungeonHeaderManager.GetDungeonSet(3).main_header.text.Replace("\n", " / "), look);
 		Assert.Equal(1, choose.characterBoard.transform.GetSiblingIndex());
+		// on a scaled canvas the board keeps the height its text takes
+		var height = choose.characterBoard.layout.preferredHeight;
+		choose.gameObject.AddComponent<Canvas>().scaleFactor = 2f;
+		play.Do("press DungeonChooseItem#1 OnPress", "press DungeonChooseItem OnPress");
+		Assert.Equal(height, choose.characterBoard.layout.preferredHeight);
 		look = play.Do("press DungeonChooseItem#1 OnPress", "wait 1", "look");
 		Assert.Contains("text: " + DungeonHeaderManager.GetDungeonSet(4).main_header.text, look);
 		Assert.Contains("scenes: Root, 13_Footer, 04_DungeonChoose", look);
@@ -181,7 +186,7 @@ public class JourneyTests
 		var loading = UnityEngine.Object.FindObjectOfType<Loading.LoadingManager>();
 		Assert.Equal(DungeonHeaderManager.GetCurrentDungeonSet().main_header.dungeon_data.dungeon_title_img, loading.titleImage.sprite);
 		Assert.False(loading.loadingEndObject.activeSelf);
-		Assert.Contains("loadingGauge: 0.9", play.Do("wait 1.5", "look"));
+		Assert.Contains("loadingGauge: 1.00", play.Do("wait 1.5", "look"));
 		Assert.True(loading.loadingEndObject.activeSelf);
 		Assert.Contains("scenes: Root, 13_Footer, 02_Dungeon", play.Do("press LoadingManager OnPressNext", "wait 1", "look"));
 	}

@@ -16,7 +16,7 @@ public class ServiceTests
 		var play = Play.Start(true).ToMyPage();
 		Assert.Contains("> Adfurikun banner 1 shown", play.Do("look"));
 		string[] visit = { "press SceneBase LoadScene 11_Help", "wait 1", "press SceneBase LoadScene 01_MyPage", "wait 1", "look" };
-		Assert.DoesNotMatch("interstitial|GoodAd", play.Do(visit));
+		Assert.DoesNotMatch("banner|interstitial|GoodAd", play.Do(visit));
 		Assert.Matches("> (Adfurikun interstitial 0|GoodAd random full-screen ad) shown and closed", play.Do(visit));
 		Assert.DoesNotMatch("interstitial|GoodAd", play.Do(visit));
 		var look = play.Do("press SceneBase LoadScene 04_DungeonChoose", "wait 1", "press DungeonChooseItem OnPress", "press DungeonChooseItem OnPress",
@@ -24,6 +24,14 @@ public class ServiceTests
 		Assert.Contains("08_Loading", look);
 		Assert.Matches(@"> Five ad \d+ shown at", look);
 		Assert.Matches(@"> Five ad \d+ removed", play.Do("wait 5", "press LoadingManager OnPressNext", "wait 1", "look"));
+		// every interstitial reports back, whichever ad the roll picks, and an i-mobile spot that is not ready reports failure
+		var results = Enumerable.Range(0, 20).Select(i => { bool? shown = null; AdManagerScript.Instance.ShowInterstitial(r => shown = r, string.Empty, false); return shown; });
+		Assert.All(results, shown => Assert.True(shown));
+		var spot = AdManagerScript.Instance.imobileAdInfo.stageClear;
+		IMobileSdkAdsUnityPlugin.stop(spot);
+		bool? spotShown = null;
+		AdManagerScript.Instance.ShowInterstitial(r => spotShown = r, spot, false);
+		Assert.False(spotShown);
 	}
 
 	[Fact] // issue 6: job 22's reward video, offered on the result (job 12)

@@ -19,7 +19,7 @@ namespace DungeonChoose
 			// together with the text.
 			var gensettings = text.GetGenerationSettings(new Vector2(text.rectTransform.rect.width, text.fontSize));
 			var generator = new TextGenerator();
-			float height = generator.GetPreferredHeight(str, gensettings);
+			float height = generator.GetPreferredHeight(str, gensettings) / text.pixelsPerUnit;
 
 			this.layout.preferredHeight = height + this.offsetHeight;
 			this.text.text = str;

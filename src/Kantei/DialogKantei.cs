@@ -61,6 +61,7 @@ namespace Kantei
 				if (i < lockedTreasures.Length)
 				{
 					itemList[i].Initialize(lockedTreasures[i]);
+					itemList[i].gameObject.SetActive(true);
 				}
 				else
 				{

@@ -64,6 +64,7 @@ namespace Loading
 				loadingGauge.Set((Time.time - startTime) / waitSec);
 				yield return null;
 			}
+			loadingGauge.Set(1f);
 
 			//ロード完了
 			isLoading = false;

@@ -89,7 +89,13 @@ namespace UnityEngine
 		}
 	}
 
-	public class Canvas : Behaviour { }
+	/// <summary>
+	/// scaleFactor is what a CanvasScaler sets; the texts under the canvas lay out at that scale.
+	/// </summary>
+	public class Canvas : Behaviour
+	{
+		public float scaleFactor = 1f;
+	}
 
 	public class CanvasGroup : Component
 	{

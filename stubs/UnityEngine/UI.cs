@@ -45,10 +45,12 @@ namespace UnityEngine.UI
 		/// <summary>never null: null is kept as the empty string.</summary>
 		public virtual string text { get { return m_Text; } set { m_Text = value ?? string.Empty; } }
 		public int fontSize { get { return m_FontSize; } set { m_FontSize = value; } }
+		/// <summary>the scale factor of the canvas above, else 1.</summary>
+		public float pixelsPerUnit { get { var canvas = GetComponentInParent<Canvas>(); return canvas != null ? canvas.scaleFactor : 1f; } }
 
 		public TextGenerationSettings GetGenerationSettings(Vector2 extents)
 		{
-			return new TextGenerationSettings { generationExtents = extents, fontSize = m_FontSize };
+			return new TextGenerationSettings { generationExtents = extents, fontSize = m_FontSize, scaleFactor = pixelsPerUnit };
 		}
 	}
 
@@ -193,19 +195,22 @@ namespace UnityEngine
 		/// <summary>the box the text is wrapped in.</summary>
 		public Vector2 generationExtents;
 		public int fontSize;
+		/// <summary>the canvas scale: the generator lays out and measures in scaled pixels.</summary>
+		public float scaleFactor;
 	}
 
 	/// <summary>
-	/// Measures text without a font: a full-width character is fontSize wide, any other half that,
-	/// a line is fontSize high, and lines wrap at the box's width and at line breaks.
+	/// Measures text without a font, in pixels at the settings' scale: a full-width character is
+	/// fontSize wide, any other half that, a line is fontSize high, and lines wrap at the box's
+	/// width and at line breaks.
 	/// </summary>
 	public class TextGenerator
 	{
 		public float GetPreferredHeight(string str, TextGenerationSettings settings)
 		{
 			if (string.IsNullOrEmpty(str)) return 0f;
-			float size = settings.fontSize;
-			float maxWidth = settings.generationExtents.x;
+			float size = settings.fontSize * settings.scaleFactor;
+			float maxWidth = settings.generationExtents.x * settings.scaleFactor;
 			int lines = 1;
 			float width = 0f;
 			foreach (char c in str)

@@ -199,12 +199,11 @@ namespace jp.co.lanvivia.melvazo.ad
 		/// </summary>
 		public override void ShowBanner( BannerAdType _top, BannerAdType _bottom )
 		{
-			// Returns only when both banners exist; a call with only one banner made builds that
-			// side again and replaces the old reference.
+			// Returns only when both banners exist; a side whose banner exists is not built again.
 			if( m_BannerTop != null && m_BannerBottom != null ) { return; }
 
 			// バナー広告の表示.
-			if( _top != BannerAdType.UNKNOWN )
+			if( _top != BannerAdType.UNKNOWN && m_BannerTop == null )
 			{
 				// バナー広告を生成します.
 				m_BannerTop = AdUtilityScript.CreateBannerInstance( _top, BannerPosition.TOP );
@@ -214,7 +213,7 @@ namespace jp.co.lanvivia.melvazo.ad
 			}
 
 			// 下部広告の表示.
-			if( _bottom != BannerAdType.UNKNOWN )
+			if( _bottom != BannerAdType.UNKNOWN && m_BannerBottom == null )
 			{
 				// バナー広告を生成します.
 				m_BannerBottom = AdUtilityScript.CreateBannerInstance( _bottom, BannerPosition.BOTTOM );
@@ -342,15 +341,15 @@ namespace jp.co.lanvivia.melvazo.ad
 				}
 				else
 				{
-					// No GoodAd result reaches CallInterstitialEvent, so on this path the stored
-					// callback waits for some later close event.
+					// No GoodAd result comes back, so the stored callback runs once the ad is asked for.
 					com.revolab.goodad.GoodAdBinding.showRandom();
+					CallInterstitialEvent( true );
 				}
 			}
 			else
 			{
-				// Ends in imobileSdkAdsSpotDidClose, which reports success;
-				// imobileSdkAdsSpotDidFail does not run the callback.
+				// Ends in imobileSdkAdsSpotDidClose, which reports success, or
+				// imobileSdkAdsSpotDidFail, which reports failure.
 				m_ImobileInstScript[ _spotId ].Show();
 			}
 		}
@@ -566,8 +565,9 @@ namespace jp.co.lanvivia.melvazo.ad
 			// Sends the result once and clears it, so a second close event for the same ad calls
 			// nothing.
 			if( m_InterstitialCallBackEvent == null ) { return; }
-			m_InterstitialCallBackEvent(_success);
+			var _callback = m_InterstitialCallBackEvent;
 			m_InterstitialCallBackEvent = null;
+			_callback(_success);
 		}
 
 		// インタースティシャル広告の終了イベント.
@@ -625,6 +625,7 @@ namespace jp.co.lanvivia.melvazo.ad
 			// Expects "spotId,reason"; input with no comma makes the index 1 read throw.
 			string spotID = _spotIdAndFailReason.Split (',') [0];
 			string failReason = _spotIdAndFailReason.Split (',') [1];
+			CallInterstitialEvent( false );
 		}
 		
 		/// <summary>
