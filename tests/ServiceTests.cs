@@ -24,9 +24,13 @@ public class ServiceTests
 		Assert.Contains("08_Loading", look);
 		Assert.Matches(@"> Five ad \d+ shown at", look);
 		Assert.Matches(@"> Five ad \d+ removed", play.Do("wait 5", "press LoadingManager OnPressNext", "wait 1", "look"));
-		// every interstitial reports back, whichever ad the roll picks, and an i-mobile spot that is not ready reports failure
-		var results = Enumerable.Range(0, 20).Select(i => { bool? shown = null; AdManagerScript.Instance.ShowInterstitial(r => shown = r, string.Empty, false); return shown; });
-		Assert.All(results, shown => Assert.True(shown));
+		// every interstitial reports back, whichever ad the roll picks; a spot that is not ready reports failure
+		Assert.All(Enumerable.Range(0, 20), i =>
+		{
+			bool? shown = null;
+			AdManagerScript.Instance.ShowInterstitial(r => shown = r, string.Empty, false);
+			Assert.True(shown);
+		});
 		var spot = AdManagerScript.Instance.imobileAdInfo.stageClear;
 		IMobileSdkAdsUnityPlugin.stop(spot);
 		bool? spotShown = null;
