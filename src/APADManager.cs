@@ -133,12 +133,12 @@ public class APADManager : MonoBehaviour
 		// ADの自然回復
 		if (!IsFull())
 		{
-			var nextDateTime = maxTime - DateTime.UtcNow;
+			var timeToFull = maxTime - DateTime.UtcNow;
 			// The remaining seconds are rounded up to whole increments, giving the units still
 			// missing. Example: incrementSeconds 60, maxAD 10 and 150 s left give ceil(150/60) =
 			// 3, so ad becomes 7.
-			int sec = ((int)nextDateTime.TotalSeconds + incrementSeconds - 1) / incrementSeconds;
-			int ad = MaxAD - sec;
+			int missingAD = ((int)timeToFull.TotalSeconds + incrementSeconds - 1) / incrementSeconds;
+			int ad = MaxAD - missingAD;
 			// The handler and save run only when the value actually rises, not every frame.
 			if (ad > this.ad)
 			{

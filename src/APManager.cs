@@ -234,11 +234,11 @@ public class APManager : MonoBehaviour
 		// APの自然回復
 		if (!IsFull())
 		{
-			var nextDateTime = maxTime - DateTime.UtcNow;
+			var timeToFull = maxTime - DateTime.UtcNow;
 			// Regeneration works as in APADManager. Example: incrementSeconds 300 and 650 s left
 			// give ceil(650/300) = 3, so ap is MaxAP − 3.
-			int sec = ((int)nextDateTime.TotalSeconds + incrementSeconds - 1) / incrementSeconds;
-			int ap = MaxAP - sec;
+			int missingAP = ((int)timeToFull.TotalSeconds + incrementSeconds - 1) / incrementSeconds;
+			int ap = MaxAP - missingAP;
 			if (ap > this.ap)
 			{
 				this.ap = Mathf.Min(ap, MaxAP);

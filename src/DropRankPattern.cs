@@ -14,19 +14,19 @@ public class DropRankPattern : ScriptableObject
 	public DropRankPatternItem LotteryDropRank(Dictionary<int, float> dropRateMagnifications)
 	{
 		var len = drop_rank_pattern_items.Length;
-		var items = new int[len];
+		var weights = new int[len];
 		for (int i = 0; i < len; ++i){
-			float rate = 1;
-			// A failed TryGetValue sets rate to 0, so it is reset to 1.
-			if (!dropRateMagnifications.TryGetValue(drop_rank_pattern_items[i].drop_rank, out rate)) {
-				rate = 1;
+			float magnification = 1;
+			// A failed TryGetValue sets magnification to 0, so it is reset to 1.
+			if (!dropRateMagnifications.TryGetValue(drop_rank_pattern_items[i].drop_rank, out magnification)) {
+				magnification = 1;
 			}
-			items[i] = (int)(drop_rank_pattern_items[i].rate * rate);
+			weights[i] = (int)(drop_rank_pattern_items[i].rate * magnification);
 		}
-		var max = items.Sum();
+		var max = weights.Sum();
 		var r = Random.Range(0, max);
 		for (int i = 0; i < len; ++i){
-			r -= items[i];
+			r -= weights[i];
 			if (r < 0) return drop_rank_pattern_items[i];
 		}
 		return null;

@@ -121,9 +121,9 @@ public class LockedTreasure {
 		equipData.Save(savedata);
 		// The 64-bit DateTime binary form is split into low then high 32-bit halves to fit the int
 		// save stream.
-		long	_time = dateTime.ToBinary();
-		savedata.Add((int)_time);
-		savedata.Add((int)(_time >> 32));
+		long	timeLong = dateTime.ToBinary();
+		savedata.Add((int)timeLong);
+		savedata.Add((int)(timeLong >> 32));
 		savedata.Add(dungeonID);
 		savedata.Add(isNew ? 1 : 0);
 	}
@@ -135,9 +135,9 @@ public class LockedTreasure {
 		offset = equipData.Load(savedata, offset);
 		// The mask stops the low half's sign bit from spreading into the upper 32 bits when
 		// widened to long.
-		long _time1 = savedata[offset++] & 0xFFFFFFFFL;
-		long _time2 = ((long)savedata[offset++]) << 32;
-		dateTime = DateTime.FromBinary(_time1 + _time2);
+		long timeLow = savedata[offset++] & 0xFFFFFFFFL;
+		long timeHigh = ((long)savedata[offset++]) << 32;
+		dateTime = DateTime.FromBinary(timeLow + timeHigh);
 		dungeonID = savedata[offset++];
 		int flag = savedata[offset++];
 		this.isNew = flag != 0;
@@ -195,7 +195,7 @@ public class EquipManager : MonoBehaviour {
 		}
 	}
 	
-	public static bool ShowedMagicLoupeReview {
+	public static bool ShowedRareDropReview {
 		get {
 			return instance.showedRareDropReview;
 		}	
@@ -294,33 +294,33 @@ public class EquipManager : MonoBehaviour {
 	}
 	
 	public static EquipData[] GetEquipList(EQUIP_FILTER_TYPE filterType, EQUIP_SORT_TYPE sortType) {
-		IEnumerable<EquipData> temp;
+		IEnumerable<EquipData> filtered;
 		switch (filterType) {
 		case EQUIP_FILTER_TYPE.WEAPON:
-			temp = instance.equipDataList.Where(data => data.baseData.equip_category == (int)EQUIP_CATEGORY.WEAPON);
+			filtered = instance.equipDataList.Where(data => data.baseData.equip_category == (int)EQUIP_CATEGORY.WEAPON);
 			break;
 		case EQUIP_FILTER_TYPE.ARMOR:
-			temp = instance.equipDataList.Where(data => data.baseData.equip_category == (int)EQUIP_CATEGORY.ARMOR);
+			filtered = instance.equipDataList.Where(data => data.baseData.equip_category == (int)EQUIP_CATEGORY.ARMOR);
 			break;
 		case EQUIP_FILTER_TYPE.ACCESSORY:
-			temp = instance.equipDataList.Where(data => data.baseData.equip_category == (int)EQUIP_CATEGORY.ACCESSORY);
+			filtered = instance.equipDataList.Where(data => data.baseData.equip_category == (int)EQUIP_CATEGORY.ACCESSORY);
 			break;
 		default:
-			temp = instance.equipDataList.AsEnumerable<EquipData>();
+			filtered = instance.equipDataList.AsEnumerable();
 			break;
 		}
 
 		switch (sortType) {
 		case EQUIP_SORT_TYPE.ID:
-			return temp.OrderByDescending(data => data.id).ToArray();
+			return filtered.OrderByDescending(data => data.id).ToArray();
 		case EQUIP_SORT_TYPE.RANK:
-			return temp.OrderByDescending(data => data.baseData.equip_rank).ToArray();
+			return filtered.OrderByDescending(data => data.baseData.equip_rank).ToArray();
 		case EQUIP_SORT_TYPE.ATK:
-			return temp.OrderByDescending(data => data.GetAtk()).ToArray();
+			return filtered.OrderByDescending(data => data.GetAtk()).ToArray();
 		case EQUIP_SORT_TYPE.HP:
-			return temp.OrderByDescending(data => data.GetHP()).ToArray();
+			return filtered.OrderByDescending(data => data.GetHP()).ToArray();
 		default:
-			return temp.ToArray();
+			return filtered.ToArray();
 		}
 	}
 	

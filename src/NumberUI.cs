@@ -32,7 +32,7 @@ public class NumberUI : MonoBehaviour {
 			// i == 0 always shows one digit, so zero renders as a single "0".
 			if (left > 0 || i == 0) {
 				// 現在の桁の数値を取り出す
-				int item = left % 10;
+				int digit = left % 10;
 				// Digits above digits.Length are dropped silently, e.g. 12345 on 3 images shows
 				// 345.
 				left /= 10;
@@ -40,7 +40,7 @@ public class NumberUI : MonoBehaviour {
 				// 描画する数値の更新
 				digits[i].gameObject.SetActive(true);
 				// numberSprites must hold at least 10 sprites, indexed by digit value.
-				digits [i].sprite = numberSprites [item];
+				digits [i].sprite = numberSprites [digit];
 				digits [i].SetNativeSize ();
 			} else {
 				// 現在の桁の数値を表示しない

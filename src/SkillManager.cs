@@ -40,9 +40,9 @@ public class SkillManager : MonoBehaviour
         // ダメージ計算
         for (int i = 1; i <= 4; i++)
         {
-            var validityDictionarys = GetValiditySkillList(skillList, i);
+            var validityGroups = GetValiditySkillList(skillList, i);
 
-            foreach (var validitySkills in validityDictionarys)
+            foreach (var validitySkills in validityGroups)
             {
                 // A group can be empty when no skill of the category is equipped and none is
                 // stackable, so the null check skips it.
@@ -68,9 +68,9 @@ public class SkillManager : MonoBehaviour
         }
 
         // 連続攻撃計算
-        var validityDictionary = GetValiditySkillList(skillList, 5);
+        var comboGroups = GetValiditySkillList(skillList, 5);
 
-        foreach (var validitySkills in validityDictionary)
+        foreach (var validitySkills in comboGroups)
         {
             var skill = validitySkills.FirstOrDefault();
             if (skill != null)
@@ -101,8 +101,8 @@ public class SkillManager : MonoBehaviour
     {
         int result = 0;
         // HP吸収
-        var validityDictionarys = GetValiditySkillList(skillList, 6);
-        foreach (var validitySkills in validityDictionarys)
+        var validityGroups = GetValiditySkillList(skillList, 6);
+        foreach (var validitySkills in validityGroups)
         {
             var skill = validitySkills.FirstOrDefault();
             if (skill != null)
@@ -126,8 +126,8 @@ public class SkillManager : MonoBehaviour
     public static int RecoveryAP(List<SkillData> skillList, int paidAP)
     {
         int result = 0;
-        var validityDictionarys = GetValiditySkillList(skillList, 7);
-        foreach (var validitySkills in validityDictionarys)
+        var validityGroups = GetValiditySkillList(skillList, 7);
+        foreach (var validitySkills in validityGroups)
         {
             var skill = validitySkills.FirstOrDefault();
             if (skill != null)
@@ -148,8 +148,8 @@ public class SkillManager : MonoBehaviour
     // クリティカル倍率
     public static float CriticalMagnification(List<SkillData> skillList)
     {
-        var validityDictionarys = GetValiditySkillList(skillList, 8);
-        foreach (var validitySkills in validityDictionarys)
+        var validityGroups = GetValiditySkillList(skillList, 8);
+        foreach (var validitySkills in validityGroups)
         {
             // Only the first group whose roll succeeds is used, so group order decides which
             // multiplier wins when several fire.

@@ -74,15 +74,15 @@ public class UnitData {
 		int baseDataId = savedata[index++];
 		this.exp = savedata[index++];
 		int equip0Id = savedata[index++];
-		int equp1Id = savedata[index++];
-		int equp2Id = savedata[index++];
+		int equip1Id = savedata[index++];
+		int equip2Id = savedata[index++];
 
 		this.baseData = UnitManager.GetUnitBaseData(baseDataId);
 
 		this.equips = new EquipData[3];
 		this.equips[0] = equip0Id > 0 ? EquipManager.GetEquipData(equip0Id) : null;
-		this.equips[1] = equp1Id > 0 ? EquipManager.GetEquipData(equp1Id) : null;
-		this.equips[2] = equp2Id > 0 ? EquipManager.GetEquipData(equp2Id) : null;
+		this.equips[1] = equip1Id > 0 ? EquipManager.GetEquipData(equip1Id) : null;
+		this.equips[2] = equip2Id > 0 ? EquipManager.GetEquipData(equip2Id) : null;
 		
 		if (this.equips[0] != null) {
 			this.equips[0].SetEquipUnit(this);

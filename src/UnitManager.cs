@@ -128,8 +128,8 @@ public class UnitManager : MonoBehaviour {
 		// No saved units means a first run, so the starting units are created instead.
 		if (unitNum > 0) {
 
-			string saveatDataString = PlayerPrefs.GetString("UNIT_DATA", string.Empty);
-			var savedata = saveatDataString.ToIntArrayFromBase64String();
+			string savedataString = PlayerPrefs.GetString("UNIT_DATA", string.Empty);
+			var savedata = savedataString.ToIntArrayFromBase64String();
 
 			int index = 0;
 			for (int i = 0; i < unitNum; i++) {

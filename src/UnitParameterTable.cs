@@ -41,10 +41,10 @@ public class UnitParameterTable : ScriptableObject
 	/// </summary>
 	public int GetNextExp(int lv)
 	{
-		var pf = GetParameter(lv);
-		var pn = GetParameter(lv + 1);
-		if (pn == null) return -1;
-		return pn.need_exp - pf.need_exp;
+		var current = GetParameter(lv);
+		var next = GetParameter(lv + 1);
+		if (next == null) return -1;
+		return next.need_exp - current.need_exp;
 	}
 	
 	/// <summary>
@@ -52,9 +52,9 @@ public class UnitParameterTable : ScriptableObject
 	/// </summary>
 	public int GetRemainderExp(int lv, int exp)
 	{
-		var pn = GetParameter(lv + 1);
-		if (pn == null) return -1;
-		return pn.need_exp - exp;
+		var next = GetParameter(lv + 1);
+		if (next == null) return -1;
+		return next.need_exp - exp;
 	}
 	
 	public int GetNeedExp(int lv)

@@ -31,10 +31,10 @@ namespace Dungeon
 			if(!GetMoveLog(0, ref logPos) || (mainPos - logPos).sqrMagnitude > logInterval*logInterval) {
 				var dir = mainPos - logPos;
 				var dist = dir.magnitude;
-				var ins = (int)(dist / logInterval);
-				if(ins > 0) {
-					dir /= ins;
-					for(int i = 0; i < ins; i++) {
+				var pointCount = (int)(dist / logInterval);
+				if(pointCount > 0) {
+					dir /= pointCount;
+					for(int i = 0; i < pointCount; i++) {
 						moveLog.Add(logPos + dir * (i + 1));
 					}
 				} else {

@@ -44,11 +44,11 @@ namespace DungeonChoose
         {
             DungeonSetList setList = DungeonHeaderManager.GetDungeonSetList();
             // Only sets that are already opened are listed.
-            var set = setList.dungeon_set_list.Where(l => DungeonHeaderManager.IsOpened(l));
+            var openedSets = setList.dungeon_set_list.Where(l => DungeonHeaderManager.IsOpened(l));
             
             // New sets come first, then the highest dungeon_set value. The same ordering is used
             // for every tab.
-            var storyList = set.Where(l => l.dungeon_set_category == 1).OrderBy(l => DungeonHeaderManager.IsDungeonSetNew(l) ? 0 : 1).ThenByDescending(l => l.main_header.dungeon_set);
+            var storyList = openedSets.Where(l => l.dungeon_set_category == 1).OrderBy(l => DungeonHeaderManager.IsDungeonSetNew(l) ? 0 : 1).ThenByDescending(l => l.main_header.dungeon_set);
             foreach (var dungeonSet in storyList)
             {
                 var item = Instantiate(storyItemPrefab);
@@ -57,7 +57,7 @@ namespace DungeonChoose
             }
             storyBoard.gameObject.SetActive(false);
 
-            var charaList = set.Where(l => l.dungeon_set_category == 2).OrderBy(l => DungeonHeaderManager.IsDungeonSetNew(l) ? 0 : 1).ThenByDescending(l => l.main_header.dungeon_set);
+            var charaList = openedSets.Where(l => l.dungeon_set_category == 2).OrderBy(l => DungeonHeaderManager.IsDungeonSetNew(l) ? 0 : 1).ThenByDescending(l => l.main_header.dungeon_set);
             foreach (var dungeonSet in charaList)
             {
                 var item = Instantiate(characterItemPrefab);
@@ -66,7 +66,7 @@ namespace DungeonChoose
             }
             characterBoard.gameObject.SetActive(false);
 
-            var challList = set.Where(l => l.dungeon_set_category == 3).OrderBy(l => DungeonHeaderManager.IsDungeonSetNew(l) ? 0 : 1).ThenByDescending(l => l.main_header.dungeon_set);
+            var challList = openedSets.Where(l => l.dungeon_set_category == 3).OrderBy(l => DungeonHeaderManager.IsDungeonSetNew(l) ? 0 : 1).ThenByDescending(l => l.main_header.dungeon_set);
             foreach (var dungeonSet in challList)
             {
                 var item = Instantiate(challengeItemPrefab);

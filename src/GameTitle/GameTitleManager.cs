@@ -15,8 +15,8 @@ namespace GameTitle
 
         public void Awake()
         {
-            var Event = new AdjustEvent("ADJUST_EVENT_TOKEN");
-            Adjust.trackEvent(Event);
+            var adjustEvent = new AdjustEvent("ADJUST_EVENT_TOKEN");
+            Adjust.trackEvent(adjustEvent);
         }
 
         public void OnPressCharlotte()

@@ -209,9 +209,9 @@ namespace Shop
                     Close();
 
                     //課金処理できたときにIAPの計測
-                    com.adjust.sdk.AdjustEvent adjustEvent_3 =
+                    com.adjust.sdk.AdjustEvent adjustEvent =
                         new com.adjust.sdk.AdjustEvent("YOUR_ADJUST_EVENT_TOKEN");
-                    com.adjust.sdk.Adjust.trackEvent(adjustEvent_3);
+                    com.adjust.sdk.Adjust.trackEvent(adjustEvent);
                 }
 
                 ShopManager.HideProcessing();

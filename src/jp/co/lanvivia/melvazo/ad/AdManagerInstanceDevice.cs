@@ -137,7 +137,7 @@ namespace jp.co.lanvivia.melvazo.ad
 		/// <summary>
 		/// ポリモーフィクス広告の初期化処理です.
 		/// </summary>
-		void PolymorficsInitialize()
+		void PolymorphicsInitialize()
 		{
 			// ポリモーフィクス広告の初期化処理.
 			PolymorphicAd.PolymorphicAdTestModeEnable( false );
@@ -184,7 +184,7 @@ namespace jp.co.lanvivia.melvazo.ad
 			ImobileInitialize();
 
 			// ポリモーフィクス初期化処理.
-			PolymorficsInitialize();
+			PolymorphicsInitialize();
 
 			// 動画広告の初期化.
 			if( m_RewardVideoScript != null )

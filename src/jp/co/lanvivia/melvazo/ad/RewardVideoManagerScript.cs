@@ -30,7 +30,7 @@ namespace jp.co.lanvivia.melvazo.ad
 		/// Stays IDLE until an SDK callback reports playing, error or finish, and goes back to IDLE
 		/// after the result is handed on.
 		/// </summary>
-		private PlayStatus m_AdVideoWatchSuccess;
+		private PlayStatus m_PlayStatus;
 		// 再生終了コールバック.
 		private UnityAction<bool, string> m_PlayEndCallback;
 		
@@ -43,10 +43,10 @@ namespace jp.co.lanvivia.melvazo.ad
 		public void Execute()
 		{
 			// イベント完了待ち.
-			if( m_PlayEndCallback != null && m_AdVideoWatchSuccess != PlayStatus.IDLE )
+			if( m_PlayEndCallback != null && m_PlayStatus != PlayStatus.IDLE )
 			{
 				// 再生成功.
-				if( m_AdVideoWatchSuccess == PlayStatus.SUCCESS )
+				if( m_PlayStatus == PlayStatus.SUCCESS )
 				{
 					// 再生成功イベント実行.
 					m_PlayEndCallback( true, string.Empty );
@@ -54,7 +54,7 @@ namespace jp.co.lanvivia.melvazo.ad
 					m_PlayEndCallback = null;
 				}
 				// 再生失敗.
-				else if( m_AdVideoWatchSuccess == PlayStatus.FAILED )
+				else if( m_PlayStatus == PlayStatus.FAILED )
 				{
 					m_PlayEndCallback( false, "動作の再生に失敗しました" );
 					m_PlayEndCallback = null;
@@ -64,7 +64,7 @@ namespace jp.co.lanvivia.melvazo.ad
 				if( m_PlayEndCallback == null )
 				{				
 					// 待機状態にする.
-					m_AdVideoWatchSuccess = PlayStatus.IDLE;
+					m_PlayStatus = PlayStatus.IDLE;
 				}
 			}
 		}
@@ -140,19 +140,19 @@ namespace jp.co.lanvivia.melvazo.ad
 				// 再生失敗.
 			case AdfurikunMovieRewardUtility.ADF_MovieStatus.ADF_MOVIESTATUS_ERROR:
 				// 再生に失敗した.
-				m_AdVideoWatchSuccess = PlayStatus.FAILED;
+				m_PlayStatus = PlayStatus.FAILED;
 				break;
 				
 				// 再生中イベント.
 			case AdfurikunMovieRewardUtility.ADF_MovieStatus.ADF_MOVIESTATUS_PLAYING:
 				// 再生中にする.
-				m_AdVideoWatchSuccess = PlayStatus.PLAYING;
+				m_PlayStatus = PlayStatus.PLAYING;
 				break;
 				
 				// 再生完了イベント.
 			case AdfurikunMovieRewardUtility.ADF_MovieStatus.ADF_MOVIESTATUS_FINISHED:
 				// 再生完了.
-				m_AdVideoWatchSuccess = PlayStatus.SUCCESS;
+				m_PlayStatus = PlayStatus.SUCCESS;
 				break;			
 			// Any other status marks the video as not playable by setting NONE.
 			default:
