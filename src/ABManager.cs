@@ -157,15 +157,14 @@ public class ABManager : MonoBehaviour
 	{
 		progress = 0.0f;
 
-		// Initialize AssetBundleManifest which loads the AssetBundleManifest object.
-		var request = default(AssetBundleLoadManifestOperation);
 		// With no network, bundles are read from persistentDataPath instead of the production URL.
 		if (Application.internetReachability == NetworkReachability.NotReachable)
 			// ネットワーク未接続の場合
 			AssetBundleManager.SetSourceAssetBundleURL("file://" + Application.persistentDataPath + "/");
 		else
 			AssetBundleManager.SetSourceAssetBundleURL(absolutePathPrd);
-		request = AssetBundleManager.Initialize();
+		// Initialize AssetBundleManifest which loads the AssetBundleManifest object.
+		var request = AssetBundleManager.Initialize();
 
 		// When no manifest request is returned, the download loop is skipped but the assets below
 		// are still requested.
@@ -323,9 +322,8 @@ public class ABManager : MonoBehaviour
 	/// <param name="_callback">アセットを取得した時のアクション</param>
 	IEnumerator LoadAssetCoroutine(string _assetName, System.Type _type, System.Action<AssetBundleLoadAssetOperation> _callback)
 	{
-		var operation = default(AssetBundleLoadAssetOperation);
 		// Every asset is read from the single bundle named by listAssetBundleName.
-		operation = AssetBundleManager.LoadAssetAsync(listAssetBundleName, _assetName, _type);
+		var operation = AssetBundleManager.LoadAssetAsync(listAssetBundleName, _assetName, _type);
 
 		yield return operation;
 		// The callback runs after the operation completes. It reads the asset from the operation

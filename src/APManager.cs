@@ -401,7 +401,7 @@ public class APManager : MonoBehaviour
 		{
 			// When pausing while not full, a local notification is scheduled for the moment AP
 			// becomes full.
-			LocalNotificationManager.SetLocalNotification(instance.maxTime, "シャルロッテ「APが全回復したみたい！また一緒に冒険しましょ♪」", 1);
+			LocalNotificationManager.SetLocalNotification(instance.maxTime, "シャルロッテ「APが全回復したみたい！また一緒に冒険しましょ♪」", LocalNotificationManager.ID_FULL_AP);
 		}
 	}
 }

@@ -128,7 +128,7 @@ public class DungeonHeaderManager : MonoBehaviour {
 	}
 	
 	public static DungeonSet GetDungeonSet(int id) {
-		return instance.dungeonSetList.dungeon_set_list.FirstOrDefault<DungeonSet>(data => data.dungeon_set_id == id);
+		return instance.dungeonSetList.dungeon_set_list.FirstOrDefault(data => data.dungeon_set_id == id);
 	}
 	
 	public static string GetDungeonSetName(int id) {
@@ -140,8 +140,7 @@ public class DungeonHeaderManager : MonoBehaviour {
 	}
 	
 	public static DungeonSet[] GetClearedDungeonSets() {
-		IEnumerable<DungeonSet> query = instance.dungeonSetList.dungeon_set_list.Where(d => instance.clearedDungeonSetList.Contains(d.dungeon_set_id));
-		return query.ToArray();
+		return instance.dungeonSetList.dungeon_set_list.Where(d => instance.clearedDungeonSetList.Contains(d.dungeon_set_id)).ToArray();
 	}
 	
 	/// <summary>

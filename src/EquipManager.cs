@@ -139,8 +139,7 @@ public class LockedTreasure {
 		long timeHigh = ((long)savedata[offset++]) << 32;
 		dateTime = DateTime.FromBinary(timeLow + timeHigh);
 		dungeonID = savedata[offset++];
-		int flag = savedata[offset++];
-		this.isNew = flag != 0;
+		this.isNew = savedata[offset++] != 0;
 		return offset;
 	}
 	
@@ -327,8 +326,7 @@ public class EquipManager : MonoBehaviour {
 	public static EquipData GetRecomendedEquip(EQUIP_CATEGORY category) {
 		// Picks the unequipped piece of the category with the highest atk plus hp; returns null if
 		// there is none.
-		EquipData ret = instance.equipDataList.Where(data => data.equipUnit == null).Where(data => data.baseData.equip_category == (int)category).OrderByDescending(data => data.GetAtk() + data.GetHP()).FirstOrDefault();
-		return ret;
+		return instance.equipDataList.Where(data => data.equipUnit == null).Where(data => data.baseData.equip_category == (int)category).OrderByDescending(data => data.GetAtk() + data.GetHP()).FirstOrDefault();
 	}
 	
 	/// <summary>

@@ -379,9 +379,7 @@ public class SkillManager : MonoBehaviour
         if (validitySkills.Count() <= 0) return 0;
 
         // AP bonuses do not stack; the largest value wins.
-        int result = validitySkills.Max(skill => skill.value);
-
-        return result;
+        return validitySkills.Max(skill => skill.value);
     }
 
     // スキルリストを元に有効なスキルを取得
@@ -406,7 +404,7 @@ public class SkillManager : MonoBehaviour
 
         if (attrs.All(skill => skill.baseData.overlap))
         {
-            foreach (int id in attrs.Select(skill => skill.baseData.skill_id).Distinct<int>())
+            foreach (int id in attrs.Select(skill => skill.baseData.skill_id).Distinct())
             {
                 // ToArray fixes each group now, so later enumeration does not run the filter
                 // again.

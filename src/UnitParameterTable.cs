@@ -26,14 +26,12 @@ public class UnitParameterTable : ScriptableObject
 	
 	public float GetHpRate(int lv)
 	{
-		var p = GetParameter(lv);
-		return p.hp_rate / 100f;
+		return GetParameter(lv).hp_rate / 100f;
 	}
 	
 	public float GetAtkRate(int lv)
 	{
-		var p = GetParameter(lv);
-		return p.atk_rate / 100f;
+		return GetParameter(lv).atk_rate / 100f;
 	}
 	
 	/// <summary>
@@ -59,8 +57,7 @@ public class UnitParameterTable : ScriptableObject
 	
 	public int GetNeedExp(int lv)
 	{
-		var p = GetParameter(lv);
-		return p.need_exp;
+		return GetParameter(lv).need_exp;
 	}
 	
 	[System.Serializable]

@@ -24,7 +24,7 @@ namespace Dungeon
 		{
 			// Copied so points can be removed; enemy_pop_num must not exceed the number of points,
 			// or Range gets 0 and indexing fails.
-			var spawnPoints = new List<Transform>((isBossPop ? enemySpawnPointsWithBoss : enemySpawnPoints).ToList());
+			var spawnPoints = (isBossPop ? enemySpawnPointsWithBoss : enemySpawnPoints).ToList();
 
 			var isRareReady = !isRarePop;
 

@@ -50,7 +50,7 @@ namespace EventZukan
                 IEnumerable<DungeonHeader> headers = set.dungeon_header_list.Where(d => d.dungeon_category == 4);
                 foreach (var header in headers)
                 {
-                    EventItem clone = Instantiate(eventItemPrefab) as EventItem;
+                    EventItem clone = Instantiate(eventItemPrefab);
  
                     clone.transform.SetParent(mainContent, false);
                     clone.SetDungeonHeader(header);
@@ -68,7 +68,7 @@ namespace EventZukan
             {
                 UnitBaseData unitData = sets.First().unit_data;
 
-                UnitEventListItem item = Instantiate(unitEventListPrefab) as UnitEventListItem;
+                UnitEventListItem item = Instantiate(unitEventListPrefab);
                 item.transform.SetParent(unitContent, false);
                 item.SetUnitData(unitData);
                 item.transform.SetAsLastSibling();
@@ -80,7 +80,7 @@ namespace EventZukan
                     IEnumerable<DungeonHeader> headers = set.dungeon_header_list.Where(d => d.dungeon_category == 4);
                     foreach (var header in headers)
                     {
-                        EventItem clone = Instantiate(eventItemPrefab) as EventItem;
+                        EventItem clone = Instantiate(eventItemPrefab);
  
                         item.AddEventItem(clone);
                         clone.SetDungeonHeader(header);

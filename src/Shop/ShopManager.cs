@@ -83,7 +83,7 @@ namespace Shop
             // The pool only grows. Extra rows are hidden, never destroyed.
             while (shopItemList.Count < count + _index)
             {
-                ShopItem clone = Instantiate(shopItemPrefab) as ShopItem;
+                ShopItem clone = Instantiate(shopItemPrefab);
                 clone.transform.SetParent(content, false);
                 shopItemList.Add(clone);
             }

@@ -52,7 +52,7 @@ namespace Soubi
             {
                 // Cells are created once here; sorting and equip changes only re-initialise them,
                 // never add or remove any.
-                unitItems[i] = Instantiate(unitItemPrefab) as UnitItem;
+                unitItems[i] = Instantiate(unitItemPrefab);
                 unitItems[i].transform.SetParent(unitItemListContent,false);
             }
 

@@ -721,7 +721,7 @@ namespace jp.co.lanvivia.melvazo.ad
 			Debug.Log ("Polymophics [OnAdPipFinishedReadyMovie]");
 			// Shown at y equal to the screen resolution height and x 0, as the SDK takes these two
 			// arguments.
-			PolymorphicAd.PolymorphicAdShowPipAd( m_PolymorphicsAdInfo.wipeUnitId, (float)Screen.currentResolution.height, 0.0f  );
+			PolymorphicAd.PolymorphicAdShowPipAd( m_PolymorphicsAdInfo.wipeUnitId, Screen.currentResolution.height, 0.0f  );
 		}
 
 		/// <summary>
