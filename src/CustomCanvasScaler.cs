@@ -53,8 +53,8 @@ public class CustomCanvasScaler : MonoBehaviour {
 		// 対象のカメラをUIにあわせて調整する
 		if (targetCameras != null && targetCameras.Length > 0) {
 			foreach (Camera targetCamera in targetCameras) {
-				// An orthographic size of height/200 means 100 world-units-per-pixel scale across
-				// half the height, e.g. 1136 gives 5.68.
+				// An orthographic size of height/200 means 100 pixels per world unit across half the
+				// height, e.g. 1136 gives 5.68.
 				targetCamera.orthographicSize = size / 200f;
 			}
 		}

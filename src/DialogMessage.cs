@@ -40,8 +40,7 @@ public class DialogMessage : Dialog {
 		// The last DialogMessage to run Awake wins, so with none loaded this throws a null
 		// reference.
 		instance.SetMessage(message);
-		// This calls the inherited instance Open, which is hidden by the static overload of the
-		// same name.
+		// This calls the inherited instance Open, an overload beside this static one.
 		instance.Open();
 	}
 }

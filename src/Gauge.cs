@@ -41,8 +41,8 @@ public class Gauge : MonoBehaviour {
 	/// <param name="value">現在の値</param>
 	/// <param name="max">最大値(指定した値がmax以上だったら、ゲージは満タンに)</param>
 	public void Set(int value, int max){
-		// A max of zero gives a float division result of NaN or Infinity, which Clamp01 does not
-		// map to a defined fill.
+		// A max of zero gives Infinity, which Clamp01 turns into a full gauge, or NaN for a value
+		// of zero, which it passes on as an undefined fill.
 		Set ((float)value / max);
 	}
 }

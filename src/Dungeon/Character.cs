@@ -43,8 +43,8 @@ namespace Dungeon
         protected Vector2 startPos;             //初期位置
         protected Vector2 prevPos;              //移動スタート地点
         protected Vector2 nextPos;              //移動ゴール地点
-        protected float time;                   //移動開始してからの経過時間
-		protected float count;                  //移動時間
+        protected float time;                   //移動時間
+		protected float count;                  //移動開始してからの経過時間
         int tempLevel;
         int tempExp;
 

@@ -72,7 +72,7 @@ namespace Shop
         /// ショップアイテムの作成.
         /// </summary>
         /// <param name="_list">List.</param>
-        /// <param name="index">Index.</param>
+        /// <param name="_index">Index.</param>
         private void CreateShopItem(List<ShopItemRowData.Data> _list, int _index)
         {
             // Fills pool slots from _index to _index + count - 1 and grows the pool when needed.

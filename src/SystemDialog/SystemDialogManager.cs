@@ -70,7 +70,6 @@ namespace SystemDialog
 		public void OnChangeBGMEnable(bool enable)
 		{
 			SoundManager.PlayPressSE();
-			// Plays the tap sound before the mute applies, so turning SE off still sounds once.
 			SoundManager.SetBGMMute(!enable);
 		}
 
@@ -84,6 +83,7 @@ namespace SystemDialog
 		public void OnChangeSEEnable(bool enable)
 		{
 			SoundManager.PlayPressSE();
+			// Plays the tap sound before the mute applies, so turning SE off still sounds once.
 			SoundManager.SetSEMute(!enable);
 		}
 
